@@ -95,6 +95,15 @@ namespace WeChatPc.Util
         public string remark { get; set; }
     }
 
+    /// <summary>
+    /// 记住的账号，存于 user.txt；两项都经 EcanSecurity 编码
+    /// </summary>
+    public class LocalAccount
+    {
+        public string UserName { get; set; }
+        public string Password { get; set; }
+    }
+
     public class FCodeRequestModel
     {
         public int UserId { get; set; }

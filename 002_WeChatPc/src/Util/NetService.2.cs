@@ -214,7 +214,7 @@ namespace WeChatPc.Util
         }
 
 
-        private static string DoGet(string url)
+        public static string DoGet(string url)
         {
             var handler = new HttpClientHandler { AutomaticDecompression = DecompressionMethods.GZip };
             using (var client = new HttpClient(handler))
@@ -223,7 +223,9 @@ namespace WeChatPc.Util
                 resquest.Wait();
                 if (resquest.Result.StatusCode == HttpStatusCode.OK)
                 {
-                    return resquest.Result.Content.ToString();
+                    var sr = resquest.Result.Content.ReadAsStringAsync();
+                    sr.Wait();
+                    return sr.Result;
                 }
                 else
                 {

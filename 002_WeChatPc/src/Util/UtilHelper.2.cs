@@ -3,7 +3,7 @@ using System.Diagnostics;
 
 namespace WeChatPc.Util
 {
-    public class UtilHelper
+    public partial class UtilHelper
     {
         //记录当前启动窗口对象
         public static StartWindows MainForm;
@@ -23,6 +23,14 @@ namespace WeChatPc.Util
                 return ConfigurationManager.AppSettings["RemoteHost"].ToString();
             }
            
+        }
+        //微信支付预下单地址，修改于app.config：{0}订单号，{1}金额（分），{2}用户Id，{3}机器码，{4}个数
+        public static string WechatPayUrl
+        {
+            get
+            {
+                return ConfigurationManager.AppSettings["WechatPayUrl"].ToString();
+            }
         }
 
         public static string UserName
@@ -89,6 +97,12 @@ namespace WeChatPc.Util
             return 0;
         }
         public static int RemoteMaxWeChat = 2;
+
+        //随机字符串，用于二维码图片文件名
+        public static string GetRandomString()
+        {
+            return System.Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
 
         //记录注册表项的根位置
         public static string RegKeyRoot = @"SOFTWARE\WeChatPc\Params\SerialPort";
