@@ -4,12 +4,15 @@ using System.IO;
 using System.Reflection;
 using Xunit;
 
+// The tests share the stand-in's port and the processes named WeChat.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace WeChatPc.Tests
 {
     public class BeforeUninstallTests
     {
         // Starts a copy of /bin/sleep under the given process name.
-        private static Process StartNamed(string dir, string name)
+        internal static Process StartNamed(string dir, string name)
         {
             string exe = Path.Combine(dir, name);
             File.Copy("/bin/sleep", exe);
