@@ -310,6 +310,7 @@ Config.charset);
                 case ResultEnum.SUCCESS:
                     message = "你选择了"+ OrderCount + "个授权，请使用手机支付宝或微信扫码支付！";
                     DoWaitProcess(result);
+                    BuildWechatPerOrder();
                     break;
                 case ResultEnum.FAILED:
                     message = result.response.Body;
