@@ -19,14 +19,6 @@ namespace ThoughtWorks.QRCode.Codec
         public int QRCodeScale { get; set; }
         public int QRCodeVersion { get; set; }
 
-        public QRCodeEncoder()
-        {
-            QRCodeEncodeMode = ENCODE_MODE.BYTE;
-            QRCodeErrorCorrect = ERROR_CORRECTION.M;
-            QRCodeScale = 4;
-            QRCodeVersion = 7;
-        }
-
         public Bitmap Encode(string content, Encoding encoding)
         {
             using (QRCodeGenerator generator = new QRCodeGenerator())
