@@ -99,9 +99,9 @@ namespace RemoteServer
                 }
             }
             byte[] body = new byte[length];
-            for (int read = 0; read < length;)
+            for (int read = 0, got = 1; read < length && got > 0; read += got)
             {
-                read += stream.Read(body, read, length - read);
+                got = stream.Read(body, read, length - read); // 0: the client closed early
             }
             Uri url = new Uri(new Uri("http://localhost"), requestLine[1]);
             string status = "200 OK";
