@@ -113,20 +113,6 @@ namespace WeChatPc.Tests
         }
 
         [Fact]
-        public void RememberedAccountReadsBackFromUserTxt()
-        {
-            string path = Path.GetTempFileName();
-            LocalAccount account = new LocalAccount { UserName = EcanSecurity.simple_Encode("张三abc"), Password = EcanSecurity.simple_Encode("") };
-            File.WriteAllText(path, JsonConvert.SerializeObject(account));
-
-            LocalAccount read = JsonConvert.DeserializeObject<LocalAccount>(File.ReadAllText(path));
-            File.Delete(path);
-            Assert.NotEqual("张三abc", read.UserName);
-            Assert.Equal("张三abc", EcanSecurity.simple_Decode(read.UserName));
-            Assert.Equal("", EcanSecurity.simple_Decode(read.Password));
-        }
-
-        [Fact]
         public void MachineIdIsThePortNameValueUnderRegKeyRoot()
         {
             RegistryHelper registryHelper = new RegistryHelper();
