@@ -130,11 +130,18 @@ namespace WeChatPc.Tests
         }
 
         [Fact]
+        public void ChildKeyLookupUnderAMissingKeyIsFalse()
+        {
+            Assert.False(new RegistryHelper().IsRegistryExist(Registry.CurrentUser, @"Software\WeChatPc.Tests.Missing", "x"));
+        }
+
+        [Fact]
         public void WithNoServerListeningACallGivesNetworkError()
         {
             MessageModel result = NetService.Login("a", "b");
             Assert.Equal(0, result.Status);
             Assert.Equal("网络异常", result.Message);
+            Assert.Equal("", NetService.DoGet(string.Format(UtilHelper.WechatPayUrl, "20261218", "880", 1, "id", 1)));
         }
     }
 }

@@ -117,7 +117,11 @@ Config.charset);
                  OrderCount
                 );
             var result = NetService.DoGet(resulltUrl);
-
+            if (result.IndexOf("{") < 0)
+            {
+                ClearWechatImageGrid(Visibility.Hidden, "微信预支付码生成出错!");
+                return;
+            }
             result = result.Substring(result.IndexOf("{"));
             var resultDic= JsonConvert.DeserializeObject<Dictionary<string, object>>(result);
             if(resultDic["errcode"].ToString()=="0")//0表示成功
@@ -143,7 +147,7 @@ Config.charset);
             }
             else
             {
-                ClearImageGrid(Visibility.Hidden, "微信预支付码生成出错!");
+                ClearWechatImageGrid(Visibility.Hidden, "微信预支付码生成出错!");
             }
         }
 
@@ -228,7 +232,7 @@ Config.charset);
         }
         private void ClearWechatImageGrid(Visibility visibility, string message)
         {
-            this.imgWechatQR.Dispatcher.Invoke((VisibilityDelegate)ChangeImageGridVisibility, new object[] { visibility, message });
+            this.imgWechatQR.Dispatcher.Invoke((VisibilityDelegate)ChangeWechatImageGridVisibility, new object[] { visibility, message });
         }
 
 
@@ -239,6 +243,14 @@ Config.charset);
             {
                 imgQR.Source = new BitmapImage(new Uri("/WeChatPc;component/CoommFile/Buy/DefaultQr.png", UriKind.Relative));
 
+            }
+            labMessage.Text = (message);
+        }
+        private void ChangeWechatImageGridVisibility(Visibility visibility, string message)
+        {
+            if (visibility == Visibility.Hidden)
+            {
+                imgWechatQR.Source = new BitmapImage(new Uri("/WeChatPc;component/CoommFile/Buy/DefaultQr.png", UriKind.Relative));
             }
             labMessage.Text = (message);
         }

@@ -219,15 +219,22 @@ namespace WeChatPc.Util
             var handler = new HttpClientHandler { AutomaticDecompression = DecompressionMethods.GZip };
             using (var client = new HttpClient(handler))
             {
-                var resquest = client.GetAsync(url);
-                resquest.Wait();
-                if (resquest.Result.StatusCode == HttpStatusCode.OK)
+                try
                 {
-                    var sr = resquest.Result.Content.ReadAsStringAsync();
-                    sr.Wait();
-                    return sr.Result;
+                    var resquest = client.GetAsync(url);
+                    resquest.Wait();
+                    if (resquest.Result.StatusCode == HttpStatusCode.OK)
+                    {
+                        var sr = resquest.Result.Content.ReadAsStringAsync();
+                        sr.Wait();
+                        return sr.Result;
+                    }
+                    else
+                    {
+                        return "";
+                    }
                 }
-                else
+                catch (Exception)
                 {
                     return "";
                 }

@@ -38,6 +38,10 @@ namespace WeChatPc.Util
         {
             string[] subkeyNames;
             RegistryKey mysubkey = root.OpenSubKey(subkey, true);
+            if (mysubkey == null)
+            {
+                return;
+            }
             subkeyNames = mysubkey.GetSubKeyNames();
             foreach (string keyName in subkeyNames)
             {
@@ -56,6 +60,10 @@ namespace WeChatPc.Util
             bool result = false;
             string[] subkeyNames;
             RegistryKey mysubkey = root.OpenSubKey(subkey, true);
+            if (mysubkey == null)
+            {
+                return result;
+            }
             subkeyNames = mysubkey.GetSubKeyNames();
             foreach (string keyName in subkeyNames)
             {
