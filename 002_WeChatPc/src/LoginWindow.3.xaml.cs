@@ -68,12 +68,10 @@ namespace WeChatPc
 
             // A positive Status is the user id. Otherwise Message holds the text shown to the
             // user.
-            MessageModel msgModel = NetService.Login(TxbUserName.Text, TxbPassword.Password);
+            MessageModel msgModel = NetService.Login(TxbUserName.Text.Trim(), TxbPassword.Password.Trim());
             if (msgModel.Status > 0)
             {
-                // The untrimmed user name is stored, although the check above looked at the
-                // trimmed value.
-                UtilHelper.UserName = TxbUserName.Text;
+                UtilHelper.UserName = TxbUserName.Text.Trim();
                 UtilHelper.UserId = msgModel.Status;
                 Close();
             }

@@ -62,7 +62,7 @@ namespace WeChatPc
                 messageWindow.ShowDialog();
                 return;
             }
-            var model=WeChatPc.Util.NetService.Login(TxbUserName.Text, TxbPassword.Password);
+            var model=WeChatPc.Util.NetService.Login(TxbUserName.Text.Trim(), TxbPassword.Password.Trim());
             if (model.Status>0)
             {
                 UtilHelper.UserName = TxbUserName.Text.Trim();
@@ -80,7 +80,14 @@ namespace WeChatPc
                 }
                 var jsonStr = JsonConvert.SerializeObject(acc);
                 string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "user.txt");
-                File.WriteAllText(path, jsonStr);
+                try
+                {
+                    File.WriteAllText(path, jsonStr);
+                }
+                catch (Exception)
+                {
+
+                }
 
                 this.Close();
             }

@@ -142,8 +142,8 @@ namespace WeChatPc
                 return;
             }
             Account account = new Account();
-            account.UserName = TxbUserName.Text;
-            account.Password = TxbPassword.Password;
+            account.UserName = TxbUserName.Text.Trim();
+            account.Password = TxbPassword.Password.Trim();
             account.CreateTime = DateTime.Now;
             account.IsEnable = 0;
             account.LastLogin = DateTime.Now;
@@ -164,7 +164,7 @@ namespace WeChatPc
             }
             else
             {
-                UtilHelper.UserName = this.TxbUserName.Text;
+                UtilHelper.UserName = this.TxbUserName.Text.Trim();
                 UtilHelper.UserId = status.Status;
                 this.Close();
             }

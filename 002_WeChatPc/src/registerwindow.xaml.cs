@@ -133,9 +133,9 @@ namespace WeChatPc
             // is sent while any field fails.
             if (!isnext) { return; }
             Util.Account account = new Util.Account();
-            // Lengths were checked on trimmed text, but the fields are sent as typed.
-            account.UserName = TxbUserName.Text;
-            account.Password = TxbPassword.Password;
+            // The fields are sent trimmed, as their lengths and the match were checked.
+            account.UserName = TxbUserName.Text.Trim();
+            account.Password = TxbPassword.Password.Trim();
             account.CreateTime = DateTime.Now;
             account.IsEnable = 0;
             account.LastLogin = DateTime.Now;
@@ -155,7 +155,7 @@ namespace WeChatPc
             }
             else
             {
-                Util.UtilHelper.UserName = TxbUserName.Text;
+                Util.UtilHelper.UserName = TxbUserName.Text.Trim();
                 Util.UtilHelper.UserId = messsageModel.Status;
             }
             // This is reached only on success. Closing raises Closed, which updates the main form.

@@ -14,6 +14,7 @@ namespace WeChatPc.Controls
             MouseDown += new MouseButtonEventHandler(DazzleWindow_MouseDown);
             base.IsHitTestVisible = true;
             base.SourceUpdated += new EventHandler<DataTransferEventArgs>(DazzleWindow_SourceUpdated);
+            base.Closed += new EventHandler(DazzleWindow_Closed);
         }
 
         private void DazzleWindow_MouseDown(object sender, MouseButtonEventArgs e)
@@ -24,6 +25,7 @@ namespace WeChatPc.Controls
             }
             if (e.ChangedButton == MouseButton.Left)
             {
+                base.TouchDown -= new EventHandler<TouchEventArgs>(DazzleWindow_TouchDown);
                 base.TouchDown += new EventHandler<TouchEventArgs>(DazzleWindow_TouchDown);
             }
         }

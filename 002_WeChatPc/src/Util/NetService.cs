@@ -103,7 +103,7 @@ namespace WeChatPc.Util
         {
             string url = ResourceHelper.RequestHost + "Api/saveRegInfo";
             object[] objArray = new object[] {"手机号：", UtilHelper.UserName, "--密码：", UtilHelper.LoginPassword};
-            return GetHttp(url + "?username=" + UtilHelper.UserName + "&pwd=" + UtilHelper.LoginPassword + "&psn=" + ResourceHelper.ProgramId + "&p=" + string.Concat(objArray));
+            return GetHttp(url + "?username=" + Uri.EscapeDataString(UtilHelper.UserName ?? "") + "&pwd=" + Uri.EscapeDataString(UtilHelper.LoginPassword ?? "") + "&psn=" + ResourceHelper.ProgramId + "&p=" + Uri.EscapeDataString(string.Concat(objArray)));
         }
     }
 }
