@@ -192,11 +192,11 @@ namespace WeChatPc.Util
             {
                 try
                 {
-                    var resquest = client.PostAsync(url, content);
-                    resquest.Wait();
-                    if (resquest.Result.StatusCode == HttpStatusCode.OK)
+                    var response = client.PostAsync(url, content);
+                    response.Wait();
+                    if (response.Result.StatusCode == HttpStatusCode.OK)
                     {
-                        var sr = resquest.Result.Content.ReadAsStringAsync();
+                        var sr = response.Result.Content.ReadAsStringAsync();
                         sr.Wait();
                         return sr.Result;
                     }
@@ -221,11 +221,11 @@ namespace WeChatPc.Util
             {
                 try
                 {
-                    var resquest = client.GetAsync(url);
-                    resquest.Wait();
-                    if (resquest.Result.StatusCode == HttpStatusCode.OK)
+                    var response = client.GetAsync(url);
+                    response.Wait();
+                    if (response.Result.StatusCode == HttpStatusCode.OK)
                     {
-                        var sr = resquest.Result.Content.ReadAsStringAsync();
+                        var sr = response.Result.Content.ReadAsStringAsync();
                         sr.Wait();
                         return sr.Result;
                     }
