@@ -62,7 +62,7 @@ namespace WeChatPc
             {
                 makeNumTemp = int.Parse(TxbMakeSum.Text);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 MessageWindow msgWindow = new MessageWindow("制作数量只能是数字。");
                 msgWindow.ShowDialog();
@@ -238,7 +238,7 @@ namespace WeChatPc
             showMenu = 2;
             MySettingMenu.Visibility = Visibility.Visible;
         }
-        void CloseToolTip()
+        void CloseSettingMenu()
         {
             if (MySettingMenu.Visibility == Visibility.Visible)
             {
@@ -252,7 +252,7 @@ namespace WeChatPc
             showMenu--;
             if (showMenu == 0)
             {
-                CloseToolTip();
+                CloseSettingMenu();
             }
         }
 
@@ -263,7 +263,7 @@ namespace WeChatPc
             {
                 makeNumTemp = int.Parse(TxbMakeSum.Text.Trim());
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 MessageWindow msgWindow = new MessageWindow("制作数量只能是数字。");
                 msgWindow.ShowDialog();
@@ -312,7 +312,7 @@ namespace WeChatPc
                 TxbMakeSum.Text = (makeNumTemp - 1).ToString();
                 TxbMakeSum.SelectionStart = TxbMakeSum.Text.Length;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 MessageWindow msgWindow = new MessageWindow("制作数量只能是数字。");
                 msgWindow.ShowDialog();
@@ -420,8 +420,8 @@ namespace WeChatPc
 
         private void StartWindows_OnLoaded(object sender, RoutedEventArgs e)
         {
-            var strV = Assembly.GetExecutingAssembly().GetName().Version;
-            int releaseVersion = strV.Major * 1000000 + strV.Minor * 10000 + strV.Build * 100 + strV.Revision;
+            var version = Assembly.GetExecutingAssembly().GetName().Version;
+            int releaseVersion = version.Major * 1000000 + version.Minor * 10000 + version.Build * 100 + version.Revision;
             //向远程服务器获取来判断是否需要升级
             MessageModel msgModel = NetService.UpgradeCheck(12, releaseVersion);
 
@@ -439,7 +439,7 @@ namespace WeChatPc
                     upgradeWindow.upgradeInfoModel = upgradeInfoModel;
                     upgradeWindow.ShowDialog();
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
 
                 }

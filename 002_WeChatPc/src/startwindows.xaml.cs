@@ -202,7 +202,7 @@ namespace WeChatPc
             MySettingMenu.Visibility = Visibility.Visible;
         }
 
-        private void CloseToolTip()
+        private void CloseSettingMenu()
         {
             if (MySettingMenu.Visibility == Visibility.Visible)
             {
@@ -215,7 +215,7 @@ namespace WeChatPc
             showMenu--;
             if (showMenu == 0)
             {
-                CloseToolTip();
+                CloseSettingMenu();
             }
         }
 
