@@ -98,8 +98,8 @@ namespace WeChatPc
         {
             // Only the Image that raised the event is checked; the button is reset only while it
             // has a source.
-            Image dd = (sender as Image); //触发改变的Image控件 
-            if (dd.Source != null)
+            Image image = sender as Image; //触发改变的Image控件 
+            if (image.Source != null)
             {
                 FSaveImage.Source = new BitmapImage(new Uri(@"/WeChatPc;component/CoommFile/FCode/Save_1.png", UriKind.Relative));
             }

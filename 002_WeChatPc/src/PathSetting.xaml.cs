@@ -104,15 +104,15 @@ namespace WeChatPc
 
         private void imgChange_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            Microsoft.Win32.OpenFileDialog dialog1 = new Microsoft.Win32.OpenFileDialog();
-            var result=dialog1.ShowDialog();
+            Microsoft.Win32.OpenFileDialog dialog = new Microsoft.Win32.OpenFileDialog();
+            var result=dialog.ShowDialog();
             // ShowDialog returns a nullable bool; null or false means the dialog was cancelled, so
             // the shown path stays as it was.
             if (result != null && result.Value)
             {
                 // Only the display changes here; nothing is stored until the save image is
                 // clicked.
-                this.TextBlockOne.Text = dialog1.FileName;
+                this.TextBlockOne.Text = dialog.FileName;
             }
         }
     }

@@ -142,13 +142,13 @@ namespace WeChatPc
             account.Phone = "";
             account.PlatformToken = "";
             account.ProductId = 11;
-            Util.MessageModel messsageModel = Util.NetService.Register(account);
+            Util.MessageModel messageModel = Util.NetService.Register(account);
             // The server message is shown modally for both outcomes before the status is read.
-            MessageWindow win = new MessageWindow(messsageModel.Message);
+            MessageWindow win = new MessageWindow(messageModel.Message);
             win.ShowDialog();
             // A status of 0 means registration failed, and the window stays open. Any other value
             // is taken as the new user id.
-            if (messsageModel.Status == 0)
+            if (messageModel.Status == 0)
             {
                 Util.UtilHelper.UserId = 0;
                 return;
@@ -156,7 +156,7 @@ namespace WeChatPc
             else
             {
                 Util.UtilHelper.UserName = TxbUserName.Text.Trim();
-                Util.UtilHelper.UserId = messsageModel.Status;
+                Util.UtilHelper.UserId = messageModel.Status;
             }
             // This is reached only on success. Closing raises Closed, which updates the main form.
             Close();

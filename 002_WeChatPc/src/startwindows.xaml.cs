@@ -31,9 +31,9 @@ namespace WeChatPc
 
         private void 分身_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            System.Threading.Thread p = new System.Threading.Thread(UpdateClickNum);
-            p.IsBackground = true;
-            p.Start();
+            System.Threading.Thread thread = new System.Threading.Thread(UpdateClickNum);
+            thread.IsBackground = true;
+            thread.Start();
             CurrentMaxWeChat = UtilHelper.GetCurrentMaxWeChat(false);
             txbTipDetail.Text = string.Format("授权可打开微信{0}个,已打开微信{1}个,还可以打开微信{2}个。", UtilHelper.RemoteMaxWeChat, UtilHelper.RemoteMaxWeChat - CurrentMaxWeChat, CurrentMaxWeChat);
             if (!CanClick)
@@ -72,8 +72,8 @@ namespace WeChatPc
             分身.Source = new BitmapImage(new Uri("微信多开助手PC_切图_1_Images\\分身.png", UriKind.Relative));
             if (string.IsNullOrWhiteSpace(Settings.Default.WeChat_Path))
             {
-                MessageWindow window2 = new MessageWindow("请先选择微信路径。");
-                window2.ShowDialog();
+                MessageWindow window = new MessageWindow("请先选择微信路径。");
+                window.ShowDialog();
                 CanClick = true;
             }
             else
@@ -125,8 +125,7 @@ namespace WeChatPc
                 {
                     FileName = exePath
                 };
-                ProcessStartInfo info2 = info;
-                Process.Start(info2);
+                Process.Start(info);
             }
             catch (Exception exception)
             {
@@ -242,8 +241,8 @@ namespace WeChatPc
             {
                 if (CheckIsLogin())
                 {
-                    MessageWindow window2 = new MessageWindow("当前最多能开" + CurrentMaxWeChat + "个，您可以购买授权增加打开个数。");
-                    window2.ShowDialog();
+                    MessageWindow window = new MessageWindow("当前最多能开" + CurrentMaxWeChat + "个，您可以购买授权增加打开个数。");
+                    window.ShowDialog();
                     AliPayWindows wechatPayWindow = new AliPayWindows();
                     wechatPayWindow.Show();
                 }
@@ -273,8 +272,8 @@ namespace WeChatPc
             }
             catch (Exception)
             {
-                MessageWindow window2 = new MessageWindow("制作数量只能是数字。");
-                window2.ShowDialog();
+                MessageWindow window = new MessageWindow("制作数量只能是数字。");
+                window.ShowDialog();
                 if (string.IsNullOrWhiteSpace(TxbMakeSum.Text.Trim()))
                 {
                     TxbMakeSum.Text = "0";
